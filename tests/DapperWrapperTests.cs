@@ -25,8 +25,7 @@ namespace Bridavex.Tests
         public void QueryReturnsMatchingRowsInAllThreeForms()
         {
             DapperWrapper Db = NewDatabase();
-            DynamicParameters Parameters = new DynamicParameters();
-            Parameters.Add("Id", 2);
+            DynamicParameters Parameters = new DynamicParameters(new { Id = 2 });
             Assert.Equal(2, Db.Query("SELECT * FROM Person").Count());
             Assert.Equal(2L, (long)Db.Query("SELECT * FROM Person WHERE Id = @Id", Parameters).Single().Id);
             Assert.Equal(1L, (long)Db.Query("SELECT * FROM Person WHERE Id = @Id", new { Id = 1 }).Single().Id);
@@ -36,8 +35,7 @@ namespace Bridavex.Tests
         public void ExecuteScalarCountsAndGivesZeroForNull()
         {
             DapperWrapper Db = NewDatabase();
-            DynamicParameters Parameters = new DynamicParameters();
-            Parameters.Add("Id", 2);
+            DynamicParameters Parameters = new DynamicParameters(new { Id = 2 });
             Assert.Equal(2, Db.ExecuteScalar("SELECT COUNT(*) FROM Person"));
             Assert.Equal(0, Db.ExecuteScalar("SELECT Age FROM Person WHERE Id = @Id", Parameters));
             Assert.Equal(30, Db.ExecuteScalar("SELECT Age FROM Person WHERE Id = @Id", new { Id = 1 }));
@@ -47,8 +45,7 @@ namespace Bridavex.Tests
         public void ExecuteReturnsRowsAffected()
         {
             DapperWrapper Db = NewDatabase();
-            DynamicParameters Parameters = new DynamicParameters();
-            Parameters.Add("Age", 40);
+            DynamicParameters Parameters = new DynamicParameters(new { Age = 40 });
             Assert.Equal(2, Db.Execute("UPDATE Person SET Age = @Age", Parameters));
             Assert.Equal(1, Db.Execute("DELETE FROM Person WHERE Id = @Id", new { Id = 1 }));
         }
