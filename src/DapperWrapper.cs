@@ -14,13 +14,13 @@ namespace Bridavex
         }
         public static IEnumerable<T> MapEntity<T>(T Entity, object DapperResult) where T:new()
         {
-            List<T> x = new List<T>();
+            List<T> Entities = new List<T>();
             // Properties come from the runtime type of Entity, which is only a template and is
             // never written to.
             PropertyInfo[] PropertyList = Entity.GetType().GetProperties();
             foreach (dynamic r in (dynamic)DapperResult)
             {
-                T n = new T();
+                T NewEntity = new T();
                 foreach (PropertyInfo PI in PropertyList)
                 {
                     // Each row must be usable as IDictionary<string, object>, so DapperResult is
@@ -33,13 +33,13 @@ namespace Bridavex
                     // default set by new T().
                     if (yy != null)
                     {
-                        PI.SetValue(n, GeneralUtil.ChangeType(yy, PI.PropertyType), null);
+                        PI.SetValue(NewEntity, GeneralUtil.ChangeType(yy, PI.PropertyType), null);
                     }
                 }
-                x.Add(n);
+                Entities.Add(NewEntity);
 
             }
-            return x;
+            return Entities;
         }
         public IEnumerable<dynamic> Query(string QueryString)
         {
