@@ -18,22 +18,22 @@ namespace Bridavex
             // Properties come from the runtime type of Entity, which is only a template and is
             // never written to.
             PropertyInfo[] PropertyList = Entity.GetType().GetProperties();
-            foreach (dynamic r in (dynamic)DapperResult)
+            foreach (dynamic Row in (dynamic)DapperResult)
             {
                 T NewEntity = new T();
                 foreach (PropertyInfo PI in PropertyList)
                 {
                     // Each row must be usable as IDictionary<string, object>, so DapperResult is
                     // expected to hold Dapper's non-generic rows; other row types fail this cast.
-                    var ptr = (IDictionary<string, object>)r;
+                    var Columns = (IDictionary<string, object>)Row;
                     // Every property of T needs a matching column of the same name, or the indexer
                     // throws; extra columns are ignored.
-                    var yy = ptr[PI.Name];
+                    var ColumnValue = Columns[PI.Name];
                     // Null or DBNull-as-null columns are skipped, leaving the property at the
                     // default set by new T().
-                    if (yy != null)
+                    if (ColumnValue != null)
                     {
-                        PI.SetValue(NewEntity, GeneralUtil.ChangeType(yy, PI.PropertyType), null);
+                        PI.SetValue(NewEntity, GeneralUtil.ChangeType(ColumnValue, PI.PropertyType), null);
                     }
                 }
                 Entities.Add(NewEntity);
